@@ -251,7 +251,7 @@ namespace Pismenkovac
                              {-1, -4, -6, -4, -1},
                              {-2, -8, -12, -8, -2},
                              {0, 0, 0, 0, 0},
-                             {4, 8, 12, 8, 2},
+                             {2, 8, 12, 8, 2},
                              {1, 4, 6, 4, 1}
                              };
             curr = 0;
@@ -928,7 +928,7 @@ namespace Pismenkovac
             this.renderBut.Name = "renderBut";
             this.renderBut.Size = new System.Drawing.Size(118, 24);
             this.renderBut.TabIndex = 27;
-            this.renderBut.Text = "Exporotovať";
+            this.renderBut.Text = "Exportovať";
             this.renderBut.UseVisualStyleBackColor = true;
             this.renderBut.Click += new System.EventHandler(this.renderBut_Click);
             // 
