@@ -192,6 +192,8 @@ namespace PaintMe
         }
         private void SetActualDrawingAttributes()
         {
+            lineColorBrush = lineColorRect.Background;
+            circleColorBrush = circleColorRect.Background;
         }
         private void RedrawSpiral()
         {
@@ -349,6 +351,7 @@ namespace PaintMe
             Size imageArea = new Size(currentSize.Width - 150, currentSize.Height);
             Save(imageArea);
             DeselectAll();
+            ExportSize = new Size();
 
             exportPanel.Visibility = Visibility.Hidden;
             saveInfoPanel.Visibility = Visibility.Visible;
@@ -356,8 +359,8 @@ namespace PaintMe
 
         private void Save(Size size)
         {
-            double width = size.Width * 2;
-            double height = size.Height * 2;
+            double width = ExportSize.Width > 0 ? ExportSize.Width : size.Width * 2;
+            double height = ExportSize.Width > 0 ? ExportSize.Height : size.Height * 2;
             RenderTargetBitmap bmp
                 = new RenderTargetBitmap(
                     (int)Math.Round(width),
@@ -516,10 +519,7 @@ namespace PaintMe
         #region Others
         private void SaveBtn_Click(object sender, RoutedEventArgs e)
         {
-            Size imageArea = new Size(currentSize.Width - 150, currentSize.Height);
-            Save(imageArea);
-            DeselectAll();
-            saveInfoPanel.Visibility = Visibility.Visible;
+            exportPanel.Visibility = Visibility.Visible;
         }
 
         private void Window_SizeChanged_1(object sender, SizeChangedEventArgs e)
@@ -752,6 +752,7 @@ namespace PaintMe
         {
             cp_Unhide();
             changingColor = (System.Windows.Controls.Border)sender;
+            cp_defaultSettings();
         }
 
         private void backColorRect_MouseDown(object sender, MouseButtonEventArgs e)
@@ -759,6 +760,7 @@ namespace PaintMe
             cp_Unhide();
             changingBackground = true;
             changingColor = (System.Windows.Controls.Border)sender;
+            cp_defaultSettings();
         }
 
         private void Border_MouseDown_1(object sender, MouseButtonEventArgs e)
@@ -789,6 +791,7 @@ namespace PaintMe
         {
             cp_Unhide();
             changingColor = (System.Windows.Controls.Border)sender;
+            cp_defaultSettings();
         }
 
         private void cp_cancelBtn_MouseDown(object sender, MouseButtonEventArgs e)
