@@ -1100,6 +1100,7 @@ namespace Spliner
         private void canvas_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             isButtonDown = false;
+            dotsItemsControl.Items.Refresh();
             if(areDotsVisible){
                 dotsItemsControl.Visibility = Visibility.Visible;
             }
