@@ -28,7 +28,7 @@ namespace Pismenkovac
                 + "priťahovanie k hranám, veľkosť znakov a vplyv hrán na ich veľkosť.\n\n"
                 + "3. Napíšte použité znaky, ich počet, farbu znakov a pozadia a vyberte font.\n\n"
                 + "4. Tlačidlom \"Generovať nový obrázok\" obrázok nakreslíte znova s novými parametrami.\n\n"
-                + "5. Tlačidlom \"Exportovať\" uložíte obrázok do súboru PNG v zvolenej veľkosti.\n\n"
+                + "5. Tlačidlom \"Exportovať\" uložíte obrázok do súboru PNG vo zvolenej veľkosti.\n\n"
                 + "6. V ponuke SÚBOR parametre uložíte do súboru a neskôr ich znova načítate.";
             // 
             // okBut
