@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -74,24 +75,34 @@ namespace Pismenkovac.Tests
         public void LoadedPictureIsAnalysedAndABrokenOneRefused()
         {
             string square = tempFile(".png"), flat = tempFile(".png"), text = tempFile(".txt");
-            using (Bitmap image = new Bitmap(300, 200))
-            {
-                Graphics g = Graphics.FromImage(image);
-                g.Clear(Color.White);
-                g.FillRectangle(Brushes.Black, 100, 50, 100, 100);
-                image.Save(square);
-                g.Clear(Color.Gray);
-                image.Save(flat);
-            }
             File.WriteAllText(text, "no picture");
             Run(window =>
             {
+                // Drawn once LetterIt has started, so that GDI+ starts with the Arial stand-in.
+                using (Bitmap image = new Bitmap(300, 200))
+                {
+                    Graphics g = Graphics.FromImage(image);
+                    g.Clear(Color.White);
+                    g.FillRectangle(Brushes.Black, 100, 50, 100, 100);
+                    image.Save(square);
+                    g.Clear(Color.Gray);
+                    image.Save(flat);
+                }
                 Click(window, "laodBut_Click", FileDialog(square));
                 WaitIdle(window);
                 MyImageClass analysed = Get<MyImageClass>(window, "analizedImage");
                 Assert.Equal(300, analysed.OrigWidth);
                 Assert.Equal(200, analysed.OrigHeight);
                 Assert.NotEmpty(drawing(window));
+                // Letters stand along the square's left (x = 100) and right (x = 200) edges; a point's
+                // 5 x 5 window starts at its position in the 296 x 196 analysed image.
+                Func<int, Predicate<DrawingObject>> alongEdge = edge => d =>
+                {
+                    DefPoint p = Get<DefPoint>(d, "center");
+                    return Math.Abs(p.XPos * 296 + 2 - edge) <= 3 && p.YPos * 196 + 2 > 70 && p.YPos * 196 + 2 < 130;
+                };
+                Assert.Contains(drawing(window), alongEdge(100));
+                Assert.Contains(drawing(window), alongEdge(200));
 
                 Click(window, "laodBut_Click", FileDialog(flat));
                 WaitIdle(window);

@@ -276,7 +276,7 @@ namespace Pismenkovac
                             tempy += mikCoef[x + i, y + j] * hor[i, j];
                         }
                     }
-                    this.analizedImage.setDefPoint(x, y, mikCoef[x, y], Math.Sqrt(tempx * tempx + tempy * tempy), this.inputImage.GetPixel((int)Math.Round(x / wDiv), (int)Math.Round(y / wDiv)));
+                    this.analizedImage.setDefPoint(x, y, mikCoef[x + 2, y + 2], Math.Sqrt(tempx * tempx + tempy * tempy), this.inputImage.GetPixel((int)Math.Round((x + 2) / wDiv), (int)Math.Round((y + 2) / wDiv)));
                     if (repTimes < (int)(++curr * 100.0 / mod))
                     {
                         imageLoader.ReportProgress(repTimes++, "Detekcia hrán...");
