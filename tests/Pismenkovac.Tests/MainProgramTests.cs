@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -112,6 +113,14 @@ namespace Pismenkovac.Tests
                 Click(window, "laodBut_Click", FileDialog(text), Message(m => message = m));
                 WaitIdle(window);
                 Assert.StartsWith("Chyba pri načítaní obrázku", message);
+
+                // A resize while a picture is analysed starts no drawing, which would unlock the buttons before the end.
+                Click(window, "laodBut_Click", FileDialog(square));
+                window.Width -= 100;
+                Assert.False(Get<BackgroundWorker>(window, "backGroundRenderer").IsBusy);
+                WaitIdle(window);
+                PictureBox preview = Get<PictureBox>(window, "previewArea");
+                Assert.Equal(preview.ClientSize, preview.Image.Size);
             });
         }
 

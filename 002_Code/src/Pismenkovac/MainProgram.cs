@@ -16,7 +16,7 @@ namespace Pismenkovac
         private Bitmap inputImage, output;
         private RenderWindow renderWindow;
         private BackgroundWorker imageLoader, backGroundRenderer, backGroundGenerator;
-        private Graphics backGraphics;
+        private Graphics backGraphics, outputGraphics;
         private Bitmap backImage;
         private MyImageClass analizedImage;
         private string characters;
@@ -111,7 +111,7 @@ namespace Pismenkovac
 
         private void previewArea_Resize(object sender, EventArgs e)
         {
-            if(this.backGroundGenerator != null && this.backGroundGenerator.IsBusy)
+            if((this.imageLoader != null && this.imageLoader.IsBusy) || (this.backGroundGenerator != null && this.backGroundGenerator.IsBusy))
             {
                 this.resetGraphics();
                 return;
@@ -132,7 +132,14 @@ namespace Pismenkovac
 
         public void resetGraphics()
         {
+            Image oldImage = this.previewArea.Image;
             this.previewArea.Image = new Bitmap(this.previewArea.ClientSize.Width, this.previewArea.ClientSize.Height);
+            if (oldImage != null)
+            {
+                oldImage.Dispose();
+                this.backGraphics.Dispose();
+                this.backImage.Dispose();
+            }
             this.backImage = new Bitmap(this.previewArea.Image);
             this.backGraphics = Graphics.FromImage(this.backImage);
             this.backGraphics.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
@@ -199,6 +206,11 @@ namespace Pismenkovac
             this.unlockButtons();
             this.progressBar.Value = 0;
             this.statusInfoLab.Text = "Pripravený";
+            if (e.Error != null)
+            {
+                MessageBox.Show("Chyba pri načítaní obrázku. Vyberte prosím iný a skúste to znova.", "Chyba", MessageBoxButtons.OK);
+                return;
+            }
 
             this.generateNewDrawing();
         }
@@ -318,7 +330,9 @@ namespace Pismenkovac
                 return;
             }
             this.unlockButtons();
+            Image oldImage = this.previewArea.Image;
             this.previewArea.Image = new Bitmap(this.backImage);
+            oldImage.Dispose();
             this.previewArea.Refresh();
         }
 
@@ -348,6 +362,11 @@ namespace Pismenkovac
 
         private void generateNewDrawing()
         {
+            if (this.inputTextBox.Text.Length == 0)
+            {
+                MessageBox.Show("Zadajte znaky, z ktorých sa má obrázok poskladať.", "Chyba", MessageBoxButtons.OK);
+                return;
+            }
             this.drawingObjects.Clear();
             this.drawingCharCount = (int)this.stepCountBox.Value;
             this.characters = this.inputTextBox.Text;
@@ -443,7 +462,7 @@ namespace Pismenkovac
         private void renderToFile()
         {
             this.output = new Bitmap(this.renderWindow.RenderWidth, this.renderWindow.RenderHeight);
-            Graphics g = Graphics.FromImage(this.output);
+            Graphics g = this.outputGraphics = Graphics.FromImage(this.output);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             g.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
 
@@ -465,6 +484,8 @@ namespace Pismenkovac
         private void backGroundRendererToFile_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.output.Save(this.renderWindow.FileName);
+            this.outputGraphics.Dispose();
+            this.output.Dispose();
             this.progressBar.Value = 0;
             this.statusInfoLab.Text = "Renderovanie dokončené.";
             if (this.resetAndDraw)

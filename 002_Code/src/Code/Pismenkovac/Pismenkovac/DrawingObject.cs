@@ -64,7 +64,10 @@ namespace Pismenkovac {
             double s = System.Math.Round(1.0 + size * renderSizeFactor, 2);
             double posX = (renderWidth * center.XPos) - s / 2.0 - renderXMove;
             double posY = (renderHeight * center.YPos) - s / 2.0 - renderYMove;
-            renderGraphics.DrawString(character.ToString(), new System.Drawing.Font(font, (float)s), new System.Drawing.SolidBrush(color), (float)posX, (float)posY);
+            using (System.Drawing.Font f = new System.Drawing.Font(font, (float)s))
+            using (System.Drawing.SolidBrush b = new System.Drawing.SolidBrush(color)) {
+                renderGraphics.DrawString(character.ToString(), f, b, (float)posX, (float)posY);
+            }
         }
     }
 }
