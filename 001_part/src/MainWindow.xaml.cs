@@ -211,11 +211,12 @@ namespace PaintMe
                 myTranformGroup.Children.Add(myScaleTransform);
                 currentSize = new Size(paintmeWin.Width, paintmeWin.Height);
 
-                UIElementCollection uiElmn = drawCanvas.Children;
+                UIElement[] uiElmn = new UIElement[drawCanvas.Children.Count];
+                drawCanvas.Children.CopyTo(uiElmn, 0);
                 drawCanvas.Children.Clear();
                 foreach (UIElement item in uiElmn)
                 {
-                    if (item.GetType() == typeof(Shape))
+                    if (item is Shape)
                     {
                         // If item is direct child of drawCanvas
                         item.RenderTransform = myTranformGroup;
@@ -315,29 +316,36 @@ namespace PaintMe
 
         private Color GetPixel(System.Drawing.Point position)
         {
+            System.Drawing.Rectangle screen = System.Windows.Forms.SystemInformation.VirtualScreen;
             System.Windows.Media.Imaging.CroppedBitmap cb =
                 new System.Windows.Media.Imaging.CroppedBitmap(
                     CopyScreen(),
-                    new System.Windows.Int32Rect(position.X, position.Y, 1, 1));
+                    new System.Windows.Int32Rect(position.X - screen.X, position.Y - screen.Y, 1, 1));
             byte[] pixels = new byte[4];
             cb.CopyPixels(pixels, 4, 0);
             return Color.FromArgb(pixels[3], pixels[2], pixels[1], pixels[0]);
         }
              
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private static System.Windows.Media.Imaging.BitmapSource CopyScreen()
         {
-            using (var screenBmp = new System.Drawing.Bitmap((int)SystemParameters.PrimaryScreenWidth, (int)SystemParameters.PrimaryScreenHeight,
+            System.Drawing.Rectangle screen = System.Windows.Forms.SystemInformation.VirtualScreen;
+            using (var screenBmp = new System.Drawing.Bitmap(screen.Width, screen.Height,
                 System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
                 using (var bmpGraphics = System.Drawing.Graphics.FromImage(screenBmp))
                 {
-                    bmpGraphics.CopyFromScreen(0, 0, 0, 0, screenBmp.Size);   // Creates a bitmap and copy the scren into it                         
+                    bmpGraphics.CopyFromScreen(screen.X, screen.Y, 0, 0, screenBmp.Size);   // Creates a bitmap and copy the scren into it                         
 
+                    IntPtr hBitmap = screenBmp.GetHbitmap();
                     var bmpSource = Imaging.CreateBitmapSourceFromHBitmap(       // Converts the Bitmap into a Wpf BitmapSource
-                        screenBmp.GetHbitmap(),
+                        hBitmap,
                         IntPtr.Zero,
                         Int32Rect.Empty,
                         BitmapSizeOptions.FromEmptyOptions());
+                    DeleteObject(hBitmap);
 
                     return bmpSource;
                 }
@@ -447,7 +455,7 @@ namespace PaintMe
 
         private string SetPath()
         {
-            String strTime = DateTime.Now.ToString("hh'-'mm'-'ss",
+            String strTime = DateTime.Now.ToString("HH'-'mm'-'ss",
                 System.Globalization.CultureInfo.CurrentUICulture.DateTimeFormat);
             String strDate = DateTime.Now.ToString("yyyy-MM-dd",
                 System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat);
@@ -474,7 +482,7 @@ namespace PaintMe
 
         private string SetParamsPath()
         {
-            String strTime = DateTime.Now.ToString("hh'-'mm'-'ss",
+            String strTime = DateTime.Now.ToString("HH'-'mm'-'ss",
                 System.Globalization.CultureInfo.CurrentUICulture.DateTimeFormat);
             String strDate = DateTime.Now.ToString("yyyy-MM-dd",
                 System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat);
@@ -531,14 +539,14 @@ namespace PaintMe
             ScaleTransform myScaleTransform
                 = new ScaleTransform(
                     e.NewSize.Width / e.PreviousSize.Width,
-                    e.NewSize.Height / e.NewSize.Height);
+                    e.NewSize.Height / e.PreviousSize.Height);
             myTranformGroup.Children.Add(myScaleTransform);
             currentSize = new Size(e.NewSize.Width, e.NewSize.Height);
 
             UIElementCollection uiElmn = drawCanvas.Children;
                 foreach (UIElement item in uiElmn)
                 {
-                    if(item.GetType() == typeof(Shape))
+                    if(item is Shape)
                     {
                         // Sets new scale to the shape.
                         item.RenderTransform = myTranformGroup;
