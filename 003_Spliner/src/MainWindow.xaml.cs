@@ -182,6 +182,8 @@ namespace Spliner
             isRadial = true;
             allSplines.Clear();
             allPoints.Clear();
+            stepBack.Clear();
+            stepBackMenuItem.Visibility = Visibility.Hidden;
             for(int i=0;i<count;i++){
                 PointCollection collection = generatePointsOnCircle(originX, originY, (innerRadius + (i * distance)));
                 createSpline(collection);
@@ -191,6 +193,8 @@ namespace Spliner
         private void generateLinearGrid(int count, int distance){
             allSplines.Clear();
             allPoints.Clear();
+            stepBack.Clear();
+            stepBackMenuItem.Visibility = Visibility.Hidden;
             isRadial = false;
             if(linearGridOrientation){
                 double offsetZero = (((count-1)*distance));
