@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.Win32;
-using System.Windows.Input;
 using System.Globalization;
 
 namespace Spliner
