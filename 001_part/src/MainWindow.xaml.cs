@@ -581,7 +581,7 @@ namespace PaintMe
             foreach (var item in stack1.Children)
             {
                 b = (System.Windows.Controls.Border)item;
-                if (!(b == (System.Windows.Controls.Border)sender))
+                if (!(b == sender))
                 {
                     b.Background = defaultBtnBrush;
                 }
@@ -590,7 +590,7 @@ namespace PaintMe
             foreach (var item in stack2.Children)
             {
                 b = (System.Windows.Controls.Border)item;
-                if (!(b == (System.Windows.Controls.Border)sender))
+                if (!(b == sender))
                 {
                     b.Background = defaultBtnBrush;
                 }
