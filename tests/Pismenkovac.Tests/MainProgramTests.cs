@@ -89,7 +89,7 @@ namespace Pismenkovac.Tests
                     g.Clear(Color.Gray);
                     image.Save(flat);
                 }
-                Click(window, "laodBut_Click", FileDialog(square));
+                Click(window, "loadBut_Click", FileDialog(square));
                 WaitIdle(window);
                 MyImageClass analysed = Get<MyImageClass>(window, "analizedImage");
                 Assert.Equal(300, analysed.OrigWidth);
@@ -105,17 +105,17 @@ namespace Pismenkovac.Tests
                 Assert.Contains(drawing(window), alongEdge(100));
                 Assert.Contains(drawing(window), alongEdge(200));
 
-                Click(window, "laodBut_Click", FileDialog(flat));
+                Click(window, "loadBut_Click", FileDialog(flat));
                 WaitIdle(window);
                 Assert.Equal(0, Get<MyImageClass>(window, "analizedImage").EdgeMax);
 
                 string message = null;
-                Click(window, "laodBut_Click", FileDialog(text), Message(m => message = m));
+                Click(window, "loadBut_Click", FileDialog(text), Message(m => message = m));
                 WaitIdle(window);
                 Assert.StartsWith("Chyba pri načítaní obrázku", message);
 
                 // A resize while a picture is analysed starts no drawing, which would unlock the buttons before the end.
-                Click(window, "laodBut_Click", FileDialog(square));
+                Click(window, "loadBut_Click", FileDialog(square));
                 window.Width -= 100;
                 Assert.False(Get<BackgroundWorker>(window, "backGroundRenderer").IsBusy);
                 WaitIdle(window);
@@ -129,13 +129,13 @@ namespace Pismenkovac.Tests
         {
             Run(window =>
             {
-                Get<TrackBar>(window, "trashMax").Value = 40;
-                Get<TrackBar>(window, "trashMin").Value = 60;
-                Click(window, "trashMin_Scroll");
-                Assert.Equal(60, Get<TrackBar>(window, "trashMax").Value);
-                Get<TrackBar>(window, "trashMax").Value = 30;
-                Click(window, "trashMax_Scroll");
-                Assert.Equal(30, Get<TrackBar>(window, "trashMin").Value);
+                Get<TrackBar>(window, "threshMax").Value = 40;
+                Get<TrackBar>(window, "threshMin").Value = 60;
+                Click(window, "threshMin_Scroll");
+                Assert.Equal(60, Get<TrackBar>(window, "threshMax").Value);
+                Get<TrackBar>(window, "threshMax").Value = 30;
+                Click(window, "threshMax_Scroll");
+                Assert.Equal(30, Get<TrackBar>(window, "threshMin").Value);
                 Get<TrackBar>(window, "intenzMin").Value = 90;
                 Click(window, "intenzMin_Scroll");
                 Assert.Equal(90, Get<TrackBar>(window, "intenzMax").Value);
@@ -172,7 +172,7 @@ namespace Pismenkovac.Tests
 
         private static string parameters(MainProgram window)
         {
-            string[] sliders = { "sizeFactorSlider", "edgeStrangeFactorSlider", "edgeSizeSlider", "trashMin", "trashMax", "intenzMin", "intenzMax" };
+            string[] sliders = { "sizeFactorSlider", "edgeAttractionSlider", "edgeSizeSlider", "threshMin", "threshMax", "intenzMin", "intenzMax" };
             return string.Join(";", sliders.Select(s => Get<TrackBar>(window, s).Value)) + ";"
                 + Get<TextBox>(window, "inputTextBox").Text + ";" + Get<NumericUpDown>(window, "stepCountBox").Value + ";"
                 + Get<RadioButton>(window, "grayRadioBut").Checked + ";" + Get<ComboBox>(window, "fontCombo").SelectedItem + ";"
@@ -187,7 +187,7 @@ namespace Pismenkovac.Tests
             File.WriteAllText(broken, "10\n80\nnot a number\n");
             Run(window =>
             {
-                string[] sliders = { "sizeFactorSlider", "edgeStrangeFactorSlider", "edgeSizeSlider", "trashMin", "trashMax", "intenzMin", "intenzMax" };
+                string[] sliders = { "sizeFactorSlider", "edgeAttractionSlider", "edgeSizeSlider", "threshMin", "threshMax", "intenzMin", "intenzMax" };
                 for (int i = 0; i < sliders.Length; i++)
                 {
                     Get<TrackBar>(window, sliders[i]).Value = 11 * (i + 1);

@@ -40,7 +40,7 @@ namespace Pismenkovac
         private System.Windows.Forms.RadioButton blackRadioBut;
         private System.Windows.Forms.RadioButton grayRadioBut;
         private System.Windows.Forms.RadioButton colorRadioBut;
-        private System.Windows.Forms.TrackBar edgeStrangeFactorSlider;
+        private System.Windows.Forms.TrackBar edgeAttractionSlider;
         private System.Windows.Forms.TrackBar sizeFactorSlider;
         private System.Windows.Forms.TrackBar edgeSizeSlider;
         private System.Windows.Forms.Label label1;
@@ -72,8 +72,8 @@ namespace Pismenkovac
         private System.Windows.Forms.ToolStripMenuItem helpMenuBut;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.CheckBox transpCheck;
-        private System.Windows.Forms.TrackBar trashMax;
-        private System.Windows.Forms.TrackBar trashMin;
+        private System.Windows.Forms.TrackBar threshMax;
+        private System.Windows.Forms.TrackBar threshMin;
         private System.Windows.Forms.Label label15;
         private System.Windows.Forms.Label label18;
         private System.Windows.Forms.Label label19;
@@ -233,7 +233,7 @@ namespace Pismenkovac
                 width = (int)Math.Round(wDiv * this.inputImage.Width);
             }
             int mod = width*height;
-            double[,] mikCoef = new double[width,height];
+            double[,] brightness = new double[width,height];
             int curr = 0;
             int repTimes = 0;
             //fitovanie do štvorca
@@ -241,7 +241,7 @@ namespace Pismenkovac
             {
                 for(int y = 0; y < height; y++)
                 {
-                    mikCoef[x, y] = this.inputImage.GetPixel((int)Math.Round(x / wDiv), (int)Math.Round(y / wDiv)).GetBrightness();
+                    brightness[x, y] = this.inputImage.GetPixel((int)Math.Round(x / wDiv), (int)Math.Round(y / wDiv)).GetBrightness();
                     if (repTimes < (int)(++curr * 100.0 / mod))
                     {
                         imageLoader.ReportProgress(repTimes++, "Analíza odtieňov...");
@@ -277,7 +277,7 @@ namespace Pismenkovac
                     {
                         for (int j = 0; j < 5; j++)
                         {
-                            tempx += mikCoef[x + i, y + j] * vert[i, j];
+                            tempx += brightness[x + i, y + j] * vert[i, j];
                         }
                     }
                     double tempy = 0;
@@ -285,10 +285,10 @@ namespace Pismenkovac
                     {
                         for (int j = 0; j < 5; j++)
                         {
-                            tempy += mikCoef[x + i, y + j] * hor[i, j];
+                            tempy += brightness[x + i, y + j] * hor[i, j];
                         }
                     }
-                    this.analizedImage.setDefPoint(x, y, mikCoef[x + 2, y + 2], Math.Sqrt(tempx * tempx + tempy * tempy), this.inputImage.GetPixel((int)Math.Round((x + 2) / wDiv), (int)Math.Round((y + 2) / wDiv)));
+                    this.analizedImage.setDefPoint(x, y, brightness[x + 2, y + 2], Math.Sqrt(tempx * tempx + tempy * tempy), this.inputImage.GetPixel((int)Math.Round((x + 2) / wDiv), (int)Math.Round((y + 2) / wDiv)));
                     if (repTimes < (int)(++curr * 100.0 / mod))
                     {
                         imageLoader.ReportProgress(repTimes++, "Detekcia hrán...");
@@ -370,7 +370,7 @@ namespace Pismenkovac
             this.drawingObjects.Clear();
             this.drawingCharCount = (int)this.stepCountBox.Value;
             this.characters = this.inputTextBox.Text;
-            this.analizedImage.setDefPointGeneratorParams(this.edgeStrangeFactorSlider.Value, this.trashMin.Value, this.trashMax.Value, this.intenzMin.Value, this.intenzMax.Value);
+            this.analizedImage.setDefPointGeneratorParams(this.edgeAttractionSlider.Value, this.threshMin.Value, this.threshMax.Value, this.intenzMin.Value, this.intenzMax.Value);
             DrawingObject.setGeneratorParams(this.sizeFactorSlider.Value, this.analizedImage.EdgeMax, this.edgeSizeSlider.Value, this.fontCombo.SelectedItem.ToString());
 
             this.backGroundGenerator = new BackgroundWorker();
@@ -439,7 +439,7 @@ namespace Pismenkovac
             }
         }
 
-        private void laodBut_Click(object sender, EventArgs e)
+        private void loadBut_Click(object sender, EventArgs e)
         {
             if(this.loadImageDialog.ShowDialog() == DialogResult.OK)
             {
@@ -518,27 +518,27 @@ namespace Pismenkovac
                 try
                 {
                     sr = new StreamReader(this.openFileDialog1.FileName);
-                    int v0 = Int32.Parse(sr.ReadLine());
-                    int v1 = Int32.Parse(sr.ReadLine());
-                    int v2 = Int32.Parse(sr.ReadLine());
-                    string v3 = sr.ReadLine();
-                    int v4 = Int32.Parse(sr.ReadLine());
-                    int v5 = Int32.Parse(sr.ReadLine());
-                    string v6 = sr.ReadLine();
-                    Color v7 = Color.FromArgb(Int32.Parse(sr.ReadLine()));
-                    Color v8 = Color.FromArgb(Int32.Parse(sr.ReadLine()));
-                    int v9 = Int32.Parse(sr.ReadLine());
-                    int v10 = Int32.Parse(sr.ReadLine());
-                    int v11 = Int32.Parse(sr.ReadLine());
-                    int v12 = Int32.Parse(sr.ReadLine());
-                    int v13 = Int32.Parse(sr.ReadLine());
+                    int sizeFactor = Int32.Parse(sr.ReadLine());
+                    int edgeAttraction = Int32.Parse(sr.ReadLine());
+                    int edgeSize = Int32.Parse(sr.ReadLine());
+                    string text = sr.ReadLine();
+                    int charCount = Int32.Parse(sr.ReadLine());
+                    int colorMode = Int32.Parse(sr.ReadLine());
+                    string font = sr.ReadLine();
+                    Color charColor = Color.FromArgb(Int32.Parse(sr.ReadLine()));
+                    Color backgroundColor = Color.FromArgb(Int32.Parse(sr.ReadLine()));
+                    int transparent = Int32.Parse(sr.ReadLine());
+                    int edgeMinimum = Int32.Parse(sr.ReadLine());
+                    int edgeMaximum = Int32.Parse(sr.ReadLine());
+                    int intenzityMin = Int32.Parse(sr.ReadLine());
+                    int intenzityMax = Int32.Parse(sr.ReadLine());
 
-                    this.sizeFactorSlider.Value = v0;
-                    this.edgeStrangeFactorSlider.Value = v1;
-                    this.edgeSizeSlider.Value = v2;
-                    this.inputTextBox.Text = v3;
-                    this.stepCountBox.Value = v4;
-                    switch (v5)
+                    this.sizeFactorSlider.Value = sizeFactor;
+                    this.edgeAttractionSlider.Value = edgeAttraction;
+                    this.edgeSizeSlider.Value = edgeSize;
+                    this.inputTextBox.Text = text;
+                    this.stepCountBox.Value = charCount;
+                    switch (colorMode)
                     {
                         case 0:
                             this.colorRadioBut.Checked = true;
@@ -550,15 +550,15 @@ namespace Pismenkovac
                             this.blackRadioBut.Checked = true;
                             break;
                     }
-                    this.fontCombo.SelectedItem = v6;
-                    this.charColorPicker.BackColor = v7;
-                    this.backgrounColorPanel.BackColor = v8;
-                    if (v9 == 1) { this.transpCheck.Checked = true; }
+                    this.fontCombo.SelectedItem = font;
+                    this.charColorPicker.BackColor = charColor;
+                    this.backgrounColorPanel.BackColor = backgroundColor;
+                    if (transparent == 1) { this.transpCheck.Checked = true; }
                     else { this.transpCheck.Checked = false; }
-                    this.trashMin.Value = v10;
-                    this.trashMax.Value = v11;
-                    this.intenzMin.Value = v12;
-                    this.intenzMax.Value = v13;
+                    this.threshMin.Value = edgeMinimum;
+                    this.threshMax.Value = edgeMaximum;
+                    this.intenzMin.Value = intenzityMin;
+                    this.intenzMax.Value = intenzityMax;
                 }
                 catch
                 {
@@ -578,7 +578,7 @@ namespace Pismenkovac
             {
                 StreamWriter sw = new StreamWriter(this.saveFileDialog1.FileName);
                 sw.WriteLine(this.sizeFactorSlider.Value);
-                sw.WriteLine(this.edgeStrangeFactorSlider.Value);
+                sw.WriteLine(this.edgeAttractionSlider.Value);
                 sw.WriteLine(this.edgeSizeSlider.Value);
                 sw.WriteLine(this.inputTextBox.Text);
                 sw.WriteLine(this.stepCountBox.Value);
@@ -605,8 +605,8 @@ namespace Pismenkovac
                 {
                     sw.WriteLine(0);
                 }
-                sw.WriteLine(this.trashMin.Value);
-                sw.WriteLine(this.trashMax.Value);
+                sw.WriteLine(this.threshMin.Value);
+                sw.WriteLine(this.threshMax.Value);
                 sw.WriteLine(this.intenzMin.Value);
                 sw.WriteLine(this.intenzMax.Value);
                 sw.Close();
@@ -619,19 +619,19 @@ namespace Pismenkovac
             new HelpForm().ShowDialog();
         }
 
-        private void trashMin_Scroll(object sender, EventArgs e)
+        private void threshMin_Scroll(object sender, EventArgs e)
         {
-            if(this.trashMax.Value < this.trashMin.Value)
+            if(this.threshMax.Value < this.threshMin.Value)
             {
-                this.trashMax.Value = this.trashMin.Value;
+                this.threshMax.Value = this.threshMin.Value;
             }
         }
 
-        private void trashMax_Scroll(object sender, EventArgs e)
+        private void threshMax_Scroll(object sender, EventArgs e)
         {
-            if (this.trashMax.Value < this.trashMin.Value)
+            if (this.threshMax.Value < this.threshMin.Value)
             {
-                this.trashMin.Value = this.trashMax.Value;
+                this.threshMin.Value = this.threshMax.Value;
             }
         }
 
@@ -699,7 +699,7 @@ namespace Pismenkovac
             this.label1 = new System.Windows.Forms.Label();
             this.edgeSizeSlider = new System.Windows.Forms.TrackBar();
             this.sizeFactorSlider = new System.Windows.Forms.TrackBar();
-            this.edgeStrangeFactorSlider = new System.Windows.Forms.TrackBar();
+            this.edgeAttractionSlider = new System.Windows.Forms.TrackBar();
             this.blackRadioBut = new System.Windows.Forms.RadioButton();
             this.grayRadioBut = new System.Windows.Forms.RadioButton();
             this.colorRadioBut = new System.Windows.Forms.RadioButton();
@@ -710,8 +710,8 @@ namespace Pismenkovac
             this.colorDialog = new System.Windows.Forms.ColorDialog();
             this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
             this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
-            this.trashMin = new System.Windows.Forms.TrackBar();
-            this.trashMax = new System.Windows.Forms.TrackBar();
+            this.threshMin = new System.Windows.Forms.TrackBar();
+            this.threshMax = new System.Windows.Forms.TrackBar();
             this.label15 = new System.Windows.Forms.Label();
             this.label16 = new System.Windows.Forms.Label();
             this.label17 = new System.Windows.Forms.Label();
@@ -729,10 +729,10 @@ namespace Pismenkovac
             ((System.ComponentModel.ISupportInitialize)(this.previewArea)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.edgeSizeSlider)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.sizeFactorSlider)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.edgeStrangeFactorSlider)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.edgeAttractionSlider)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.stepCountBox)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.trashMin)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.trashMax)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.threshMin)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.threshMax)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.intenzMax)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.intenzMin)).BeginInit();
             this.SuspendLayout();
@@ -866,8 +866,8 @@ namespace Pismenkovac
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.label17);
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.label16);
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.label15);
-            this.mainAreaSplitContainer.Panel2.Controls.Add(this.trashMax);
-            this.mainAreaSplitContainer.Panel2.Controls.Add(this.trashMin);
+            this.mainAreaSplitContainer.Panel2.Controls.Add(this.threshMax);
+            this.mainAreaSplitContainer.Panel2.Controls.Add(this.threshMin);
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.transpCheck);
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.fontCombo);
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.label14);
@@ -890,7 +890,7 @@ namespace Pismenkovac
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.label1);
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.edgeSizeSlider);
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.sizeFactorSlider);
-            this.mainAreaSplitContainer.Panel2.Controls.Add(this.edgeStrangeFactorSlider);
+            this.mainAreaSplitContainer.Panel2.Controls.Add(this.edgeAttractionSlider);
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.blackRadioBut);
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.grayRadioBut);
             this.mainAreaSplitContainer.Panel2.Controls.Add(this.colorRadioBut);
@@ -961,7 +961,7 @@ namespace Pismenkovac
             this.loadBut.TabIndex = 26;
             this.loadBut.Text = "Načítať obrázok";
             this.loadBut.UseVisualStyleBackColor = true;
-            this.loadBut.Click += new System.EventHandler(this.laodBut_Click);
+            this.loadBut.Click += new System.EventHandler(this.loadBut_Click);
             // 
             // label12
             // 
@@ -1138,15 +1138,15 @@ namespace Pismenkovac
             this.sizeFactorSlider.TickStyle = System.Windows.Forms.TickStyle.None;
             this.sizeFactorSlider.Value = 10;
             // 
-            // edgeStrangeFactorSlider
+            // edgeAttractionSlider
             // 
-            this.edgeStrangeFactorSlider.Location = new System.Drawing.Point(24, 164);
-            this.edgeStrangeFactorSlider.Maximum = 100;
-            this.edgeStrangeFactorSlider.Name = "edgeStrangeFactorSlider";
-            this.edgeStrangeFactorSlider.Size = new System.Drawing.Size(240, 45);
-            this.edgeStrangeFactorSlider.TabIndex = 7;
-            this.edgeStrangeFactorSlider.TickStyle = System.Windows.Forms.TickStyle.None;
-            this.edgeStrangeFactorSlider.Value = 80;
+            this.edgeAttractionSlider.Location = new System.Drawing.Point(24, 164);
+            this.edgeAttractionSlider.Maximum = 100;
+            this.edgeAttractionSlider.Name = "edgeAttractionSlider";
+            this.edgeAttractionSlider.Size = new System.Drawing.Size(240, 45);
+            this.edgeAttractionSlider.TabIndex = 7;
+            this.edgeAttractionSlider.TickStyle = System.Windows.Forms.TickStyle.None;
+            this.edgeAttractionSlider.Value = 80;
             // 
             // blackRadioBut
             // 
@@ -1240,27 +1240,27 @@ namespace Pismenkovac
             // 
             this.saveFileDialog1.Filter = "Súbor parametrov (*.par)|*.par";
             // 
-            // trashMin
+            // threshMin
             // 
-            this.trashMin.Location = new System.Drawing.Point(23, 33);
-            this.trashMin.Maximum = 100;
-            this.trashMin.Name = "trashMin";
-            this.trashMin.Size = new System.Drawing.Size(120, 45);
-            this.trashMin.TabIndex = 31;
-            this.trashMin.TickStyle = System.Windows.Forms.TickStyle.None;
-            this.trashMin.Value = 10;
-            this.trashMin.Scroll += new System.EventHandler(this.trashMin_Scroll);
+            this.threshMin.Location = new System.Drawing.Point(23, 33);
+            this.threshMin.Maximum = 100;
+            this.threshMin.Name = "threshMin";
+            this.threshMin.Size = new System.Drawing.Size(120, 45);
+            this.threshMin.TabIndex = 31;
+            this.threshMin.TickStyle = System.Windows.Forms.TickStyle.None;
+            this.threshMin.Value = 10;
+            this.threshMin.Scroll += new System.EventHandler(this.threshMin_Scroll);
             // 
-            // trashMax
+            // threshMax
             // 
-            this.trashMax.Location = new System.Drawing.Point(144, 33);
-            this.trashMax.Maximum = 100;
-            this.trashMax.Name = "trashMax";
-            this.trashMax.Size = new System.Drawing.Size(120, 45);
-            this.trashMax.TabIndex = 32;
-            this.trashMax.TickStyle = System.Windows.Forms.TickStyle.None;
-            this.trashMax.Value = 100;
-            this.trashMax.Scroll += new System.EventHandler(this.trashMax_Scroll);
+            this.threshMax.Location = new System.Drawing.Point(144, 33);
+            this.threshMax.Maximum = 100;
+            this.threshMax.Name = "threshMax";
+            this.threshMax.Size = new System.Drawing.Size(120, 45);
+            this.threshMax.TabIndex = 32;
+            this.threshMax.TickStyle = System.Windows.Forms.TickStyle.None;
+            this.threshMax.Value = 100;
+            this.threshMax.Scroll += new System.EventHandler(this.threshMax_Scroll);
             // 
             // label15
             // 
@@ -1372,10 +1372,10 @@ namespace Pismenkovac
             ((System.ComponentModel.ISupportInitialize)(this.previewArea)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.edgeSizeSlider)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.sizeFactorSlider)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.edgeStrangeFactorSlider)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.edgeAttractionSlider)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.stepCountBox)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.trashMin)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.trashMax)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.threshMin)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.threshMax)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.intenzMax)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.intenzMin)).EndInit();
             this.ResumeLayout(false);
